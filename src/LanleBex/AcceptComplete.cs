@@ -23,9 +23,11 @@ namespace LanleBex{
 		{
 			DirtyQuest _quest = PlayersQuests.Instance.Quests.Find(delegate (DirtyQuest playerQuest) { return playerQuest.QuestName == quest.QuestName; });
 			bool turnedIn = PlayersQuests.Instance.CompletedQuests.Exists(delegate (DirtyQuest playerQuest) { return playerQuest.QuestName == quest.QuestName; });
-			if (_quest == null && !turnedIn) Label.text = "Accept";
-			else if (_quest != null && _quest.Progression == QuestProgression.Progression.Completed) Label.text = "Complete";
-			gameObject.SetActive((_quest == null && !turnedIn) || (_quest != null && _quest.Progression == QuestProgression.Progression.Completed));
+			bool accept = _quest == null && !turnedIn;
+			bool complete = _quest != null && _quest.Progression == QuestProgression.Progression.Completed;
+			if (accept) Label.text = "Accept";
+			else if (complete) Label.text = "Complete";
+			gameObject.SetActive(accept || complete);
 		}
 
 		public void OnClick()
