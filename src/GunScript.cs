@@ -68,7 +68,7 @@ public class GunScript : MonoBehaviour
 								SingletonPattern<LevelManager>.Instance.PlayerMain.GetComponent<vThirdPersonController> ().currentHealth -= Damage;
 								// isPlayerDead makes the death sequence run only once, even under
 								// repeated hits.
-								if (SingletonPattern<LevelManager>.Instance.PlayerMain.GetComponent<vThirdPersonController> ().currentHealth < 0 && !GM.Instance.isPlayerDead) {
+								if (SingletonPattern<LevelManager>.Instance.PlayerMain.GetComponent<vThirdPersonController> ().currentHealth <= 0 && !GM.Instance.isPlayerDead) {
 									print("calling death from gun Script");
 									GM.Instance.isPlayerDead = true;
 									AllRef.levelmanager.PlayerMain.GetComponent<Animator> ().SetTrigger ("Death");

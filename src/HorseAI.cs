@@ -16,16 +16,16 @@ public class HorseAI : MonoBehaviour {
         gameObject.GetComponent<UnityEngine.AI.NavMeshAgent>().SetDestination(destination.transform.position);
         float Dis = Vector3.Distance(destination.transform.position, transform.position);
 
-        if (gameObject.GetComponent<UnityEngine.AI.NavMeshAgent>().stoppingDistance == Dis)
+        if (gameObject.GetComponent<UnityEngine.AI.NavMeshAgent>().stoppingDistance >= Dis)
         {
             gameObject.GetComponent<Animator>().SetBool("Walk", false);
-            // Nothing in this class clears isStopped, so once this branch runs the agent stays
-            // stopped.
+            // The agent stays stopped until the destination moves out of the stopping distance.
             gameObject.GetComponent<UnityEngine.AI.NavMeshAgent>().isStopped=true;
         }
         else
         {
             gameObject.GetComponent<Animator>().SetBool("Walk", true);
+            gameObject.GetComponent<UnityEngine.AI.NavMeshAgent>().isStopped=false;
         }
 	}
 }

@@ -122,9 +122,9 @@ public class LevelManager : SingletonPattern<LevelManager>
             }
         }
 
-        // Health below zero but above -2000 means a death not yet handled. Setting it to -3000
+        // Health at or below zero but above -2000 means a death not yet handled. Setting it to -3000
         // makes this branch run only once.
-        if (PlayerMain.GetComponent<vThirdPersonController>().currentHealth < 0 && SingletonPattern<LevelManager>.Instance.PlayerMain.GetComponent<vThirdPersonController>().currentHealth > -2000)
+        if (PlayerMain.GetComponent<vThirdPersonController>().currentHealth <= 0 && SingletonPattern<LevelManager>.Instance.PlayerMain.GetComponent<vThirdPersonController>().currentHealth > -2000)
         {
             print("Dead from Level manager");
 
@@ -264,6 +264,8 @@ public class LevelManager : SingletonPattern<LevelManager>
 
     public void OnLevelCheck ()
 	{
+        // Once a result is on its way, later checks change nothing.
+        if (isLevelResultStarted) return;
         if (Objectives <=0) {
             SFX_Elements.Background_SFX.SetActive(false);
             // StopAllSounds disables every AudioSource and then re-enables FXAudioSource, so the
@@ -271,14 +273,14 @@ public class LevelManager : SingletonPattern<LevelManager>
             StopAllSounds();
 
             SFX_Elements.FXAudioSource.PlayOneShot(SFX_Elements.LevelCompleteSFX);
-            StartCoroutine(OnLevelStatus());
+            StartCoroutine(OnLevelStatus(false));
         }
 		else if (GM.Instance.GameStatus == "Loose") {
             SFX_Elements.Background_SFX.SetActive(false);
             StopAllSounds();
             
             SFX_Elements.FXAudioSource.PlayOneShot(SFX_Elements.LevelFailedSFX);
-            StartCoroutine(OnLevelStatus());
+            StartCoroutine(OnLevelStatus(true));
         }
 
 		print("MY Objectives Left = "+Objectives);
@@ -290,8 +292,10 @@ public class LevelManager : SingletonPattern<LevelManager>
         OnLevelCheck();
     }
 
-    IEnumerator OnLevelStatus()                   // Displayes the result of the level
+    bool isLevelResultStarted;
+    IEnumerator OnLevelStatus(bool isLevelFailed)                   // Displayes the result of the level
     {
+        isLevelResultStarted = true;
 		// Waits 2 seconds of scaled time so the result sound plays before the panel appears and
 		// the game pauses.
 		yield return new WaitForSeconds (2);
@@ -302,7 +306,7 @@ public class LevelManager : SingletonPattern<LevelManager>
         SFX_Elements.CoundDownSFX.SetActive(false);
 
 
-        if (GM.Instance.GameStatus == "Loose")
+        if (isLevelFailed)
         {
             Game_Elements.LevelFailed.SetActive(true);
                     ShowAds(3);
@@ -489,13 +493,17 @@ public class LevelManager : SingletonPattern<LevelManager>
 		AllRef.JoystickObj.GetComponent<Image> ().raycastTarget = false;
 
 		JoystickDisableTime = Fortime;
+		JoystickBlocks++;
 		StartCoroutine (IDisableJoystick ());
 		}
 
 
 	float JoystickDisableTime=1;
+	// Blocks still running; only the last one to end gives input back.
+	int JoystickBlocks;
 	IEnumerator IDisableJoystick(){
 		yield return new WaitForSeconds (JoystickDisableTime);
+		if (--JoystickBlocks > 0) yield break;
 		AllRef.JoystickObj.GetComponent<Image> ().raycastTarget = true;
 		InvectorJoystick.AllowJoyStickInput = true;
 	}

@@ -73,10 +73,12 @@ public class LevelTests : SceneTest
 		lm.HideInstruction();
 		lm.ObjectiveMinus();
 		Assert.Equal("LevelComplete", s.FX.clip.name);
+		s.Player.GetComponent<vThirdPersonController>().currentHealth = -1;
 		Play(1.9f);
 		Assert.False(s.LevelComplete.activeSelf);
 		Play(0.2f);
 		Assert.True(s.LevelComplete.activeSelf);
+		Assert.False(s.LevelFailed.activeSelf);
 		Assert.Equal(2, Preferences.Instance.Level);
 		Assert.InRange(Preferences.Instance.Score, 900, 999);
 		Assert.Equal(Preferences.Instance.Score.ToString(), s.LeaderBoardScore.text);

@@ -134,9 +134,12 @@ public class QuestTests : SceneTest
 		Assert.True(Object.FindObjectOfType<AudioObject>().GetComponent<AudioSource>().isPlaying);
 
 		kill.collectQuests[0].dropChance = 0;
+		s.Icon.gameObject.SetActive(false);
+		kill.KillQuests.Add(Accept(new QuestData { QuestName = "Rival", NeededToAchive = 1, questType = QuestType._Quest.Kills }));
 		kill.OnDeath();
 		Assert.Single(GameObject.FindGameObjectsWithTag("Drop"));
 		Assert.Equal(1, Held(s.KillQuest).Total);
+		Assert.Equal(QuestProgression.Progression.Completed, Held(kill.KillQuests[1]).Progression);
 		Play(2.1f);
 		Assert.Null(Object.FindObjectOfType<AudioObject>());
 	}
@@ -174,6 +177,9 @@ public class QuestTests : SceneTest
 		Assert.Equal("?", s.Icon.text);
 		s.Accept.OnClick();
 		Assert.Equal("", s.Icon.text);
+		s.Giver.GetComponent<QuestGiver>().Database.Quests.Add(new QuestData { QuestName = "Scout" });
+		PlayersQuests.Instance.RefreshNpcIcons();
+		Assert.Equal("!", s.Icon.text);
 	}
 
 	[Fact]

@@ -224,6 +224,7 @@ public class WorldTests : SceneTest
 		Assert.Equal(-16.5f, horse.transform.position.z, 2);
 		Play(10);
 		Assert.Equal(-1.8f, horse.transform.position.z, 2);
+		Assert.True(!horse.GetComponent<Animator>().GetBool("Walk") && horse.GetComponent<NavMeshAgent>().isStopped);
 		target.transform.position = new Vector3(-30, 0, 0);
 		Play(10);
 		Assert.InRange(Vector3.Distance(horse.transform.position, target.transform.position), 1.6f, 2);

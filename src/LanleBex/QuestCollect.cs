@@ -84,9 +84,7 @@ namespace LanleBex{
 					{
 						_quest.Progression = QuestProgression.Progression.Completed;
 						HeadsUpDisplay.Instance.FadeAchivementText("Quest Completed: " + _quest.QuestName, 0f, 3f);
-						// Raising an event with no subscribers throws here, since it is invoked
-						// without a null check.
-						OnRefreshNpcIcon();
+						if (OnRefreshNpcIcon != null) OnRefreshNpcIcon();
 						// Only broadcast while other registered items remain to be refreshed.
 						if (RPGPackforMeleeCombatEnvoirment.Instance.EnviormentQuestObjects.Count > 0) OnRefreshQuestItems();
 					}

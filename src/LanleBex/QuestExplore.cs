@@ -68,8 +68,7 @@ namespace LanleBex {
 					if (_quest.Total >= _quest.NeededToAchive) {
 						_quest.Progression = QuestProgression.Progression.Completed;
 						HeadsUpDisplay.Instance.FadeAchivementText ("Quest Completed: " + _quest.QuestName, 0f, 3f);
-						// Invoked without a null check, so it throws if nothing is subscribed.
-						OnRefreshNpcIcon();
+						if (OnRefreshNpcIcon != null) OnRefreshNpcIcon();
 						if (RPGPackforMeleeCombatEnvoirment.Instance.EnviormentQuestLoctions.Count > 0) OnRefreshQuestExploreAreas ();
 					}
 					// Set after the completion broadcast so this area's own refresh handler can

@@ -59,9 +59,8 @@ namespace LanleBex{
 					DirtyQuest _quest = PlayersQuests.Instance.Quests.Find(delegate (DirtyQuest playerQuest) { return playerQuest.QuestName == Npc.Database.Quests[i].QuestName; });
 					DirtyQuest _completetry = PlayersQuests.Instance.CompletedQuests.Find(delegate (DirtyQuest playerQuest) { return playerQuest.QuestName == Npc.Database.Quests[i].QuestName; });
 					if (_completetry != null) TurnedIn++;
-					// TurnedIn accumulates across the loop, so once any quest has been handed in,
-					// later untaken quests no longer count as Unknown.
-					if (_quest == null && TurnedIn <= 0)
+					// A quest neither held nor handed in counts as Unknown.
+					if (_quest == null && _completetry == null)
 					{
 						Unknown++;
 					}

@@ -56,8 +56,8 @@ namespace LanleBex{
 				}
 				if (quest.RewardItem == null) {
 					RewardItem.sprite = Lock;
-					// This alpha also clamps to fully opaque, same as the reward icon.
-					RewardItem.color = new Color (255f, 255f, 255f, 85f);
+					// The lock is faded to an alpha of 85 out of 255.
+					RewardItem.color = new Color (255f, 255f, 255f, 85f / 255f);
 				}
 			}
 			if (Owner == QuestInfoPageOwener.Player) {
@@ -76,10 +76,10 @@ namespace LanleBex{
 						RewardItem.sprite = _quest.RewardItem.icon;
 						RewardItem.color = new Color(255f,255f,255f,255f);
 					}
-					if (quest.RewardItem == null)
+					if (_quest.RewardItem == null)
 					{
 						RewardItem.sprite = Lock;
-						RewardItem.color = new Color(255f, 255f, 255f, 85f);
+						RewardItem.color = new Color(255f, 255f, 255f, 85f / 255f);
 					}
 				}
 				

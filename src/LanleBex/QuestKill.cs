@@ -83,7 +83,7 @@ namespace LanleBex{
 					{
 						_quest.Progression = QuestProgression.Progression.Completed;
 						HeadsUpDisplay.Instance.FadeAchivementText("Quest Completed: " + _quest.QuestName, 0f, 3f);
-						OnRefreshNpcIcon();
+						if (OnRefreshNpcIcon != null) OnRefreshNpcIcon();
 					}
 					
 				}
