@@ -14,7 +14,7 @@ public class SharkMovement : SingletonPattern<SharkMovement>
     public float turnSpeed=5;
     public float distanceToChase;
 
-    private Vector3 direection;
+    private Vector3 direction;
     Rigidbody sharkRb;
 
     NavMeshAgent nav;
@@ -54,7 +54,7 @@ public class SharkMovement : SingletonPattern<SharkMovement>
     {
         
         checkDestination();
-        SharkAttach();
+        SharkAttack();
         
     }
 
@@ -108,13 +108,13 @@ public class SharkMovement : SingletonPattern<SharkMovement>
             return;
         }
 
-        direection = Chopper.transform.position - transform.position;
+        direction = Chopper.transform.position - transform.position;
         // Normalised so speed is chaseSpeed at any range, for example 2 units per second.
-        direection = direection.normalized;
+        direction = direction.normalized;
 
-        newrotation = Quaternion.LookRotation(direection);
+        newrotation = Quaternion.LookRotation(direction);
 
-        sharkRb.velocity = direection * chaseSpeed;
+        sharkRb.velocity = direction * chaseSpeed;
 
         // In FixedUpdate, deltaTime is the fixed step. With a 0.02 s step and turnSpeed 5, each
         // step turns 10% of the remaining angle.
@@ -123,7 +123,7 @@ public class SharkMovement : SingletonPattern<SharkMovement>
 
 
     }
-    void SharkAttach()
+    void SharkAttack()
     {
         if (Vector3.Distance(attackPoint.transform.position, Chopper.transform.position) <= 40)
         {
