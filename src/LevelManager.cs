@@ -453,21 +453,20 @@ public class LevelManager : SingletonPattern<LevelManager>
 
 
 	/// <summary>
-	/// Turns the player to face the nearest "Enemy" within 50 units. The distances are plain, not
-	/// squared.
+	/// Turns the player to face the nearest "Enemy" within 50 units.
 	/// </summary>
 	public void GetEnemy(){
-        GameObject[] enemyTrans;
-        enemyTrans = GameObject.FindGameObjectsWithTag ("Enemy");
+        GameObject[] enemies;
+        enemies = GameObject.FindGameObjectsWithTag ("Enemy");
 		Transform bestTarget = null;
-		float closestDistanceSqr = Mathf.Infinity;
-		for(int i = 0; i < enemyTrans.Length; i++)
+		float closestDistance = Mathf.Infinity;
+		for(int i = 0; i < enemies.Length; i++)
 		{
-			float dSqrToTarget =Vector3.Distance( AllRef.levelmanager.PlayerMain.transform.position , enemyTrans[i].transform.position);
-			if(dSqrToTarget < closestDistanceSqr && dSqrToTarget < 50)
+			float distanceToTarget =Vector3.Distance( AllRef.levelmanager.PlayerMain.transform.position , enemies[i].transform.position);
+			if(distanceToTarget < closestDistance && distanceToTarget < 50)
 			{
-				closestDistanceSqr = dSqrToTarget;
-				bestTarget = enemyTrans[i].transform;
+				closestDistance = distanceToTarget;
+				bestTarget = enemies[i].transform;
 
 
 
