@@ -95,7 +95,7 @@ public class GunScript : MonoBehaviour
 							{
 								// A missed shot leaves an Impact2 at the hit point, removed after
 								// 4 s.
-								temporaryImpact = (GameObject)Instantiate (Impact2, shot.point, Quaternion.LookRotation (shot.transform.forward));
+								temporaryImpact = Instantiate (Impact2, shot.point, Quaternion.LookRotation (shot.transform.forward));
 								Destroy (temporaryImpact, 4);
 
 							}

@@ -26,7 +26,7 @@ public class PatrolEnemyController : MonoBehaviour
 			// while the player's SphereCollider (the stomp window) is on.
 			if (collision.transform.tag == "Sword" || collision.transform.name == "hitBox" || (collision.transform.tag == "Player" && PlayerSphereColider.enabled)) {
 
-				GameObject temporaryImpact = (GameObject)Instantiate (BloodParticle, collision.transform.position, Quaternion.LookRotation (collision.transform.forward));
+				GameObject temporaryImpact = Instantiate (BloodParticle, collision.transform.position, Quaternion.LookRotation (collision.transform.forward));
 				Destroy (temporaryImpact, 5);
 
 				// Health starts at 100 and loses 25 per hit by default, so four hits kill. Any hit

@@ -15,13 +15,13 @@ public class RFX4_DeactivateByTime : MonoBehaviour {
 		if (canUpdateState)
 		{
 			canUpdateState = false;
-			Invoke("DeactivateThis", (float)DeactivateTime);
+			Invoke("DeactivateThis", DeactivateTime);
 		}	
 	}
 
 	void DeactivateThis()
 	{
 		// Removal comes twice DeactivateTime after enabling: 3 s default gives 6 s.
-		Destroy(gameObject, (float)DeactivateTime);
+		Destroy(gameObject, DeactivateTime);
 	}
 }
