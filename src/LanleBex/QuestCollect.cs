@@ -70,13 +70,13 @@ namespace LanleBex{
 
 				// The count is read from the inventory rather than incremented, so items gained
 				// elsewhere also count.
-				vItem dump = vItemManager.instance.inventory.items.Find(delegate (vItem _item) { return _item.id == Quest.CollectItem.id; });
-				if (dump == null){Debug.LogError("Warning Cant find quest item, Check the vItemListData and quest to see if it exists");} 
-				if (dump != null)
+				vItem inventoryItem = vItemManager.instance.inventory.items.Find(delegate (vItem _item) { return _item.id == Quest.CollectItem.id; });
+				if (inventoryItem == null){Debug.LogError("Warning Cant find quest item, Check the vItemListData and quest to see if it exists");} 
+				if (inventoryItem != null)
 				{
 					// Total is overwritten, not added to; with 3 of the item held and 5 needed,
 					// Total becomes 3.
-					_quest.Total = dump.amount;
+					_quest.Total = inventoryItem.amount;
 					Used = true;
 					RPGPackforMeleeCombatEnvoirment.Instance.EnviormentQuestObjects.Remove(this.gameObject);
 					if (_quest.questType == QuestType._Quest.Collect) HeadsUpDisplay.Instance.FadeAchivementText("Acquired: " + _quest.CollectItem.name + " " + _quest.Total + "/" + _quest.NeededToAchive, 0f, 3f);

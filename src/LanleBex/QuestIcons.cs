@@ -57,10 +57,10 @@ namespace LanleBex{
 				if (PlayerLevel.Instance.Level >= Npc.Database.Quests[i].RequiredLevel)
 				{
 					DirtyQuest _quest = PlayersQuests.Instance.Quests.Find(delegate (DirtyQuest playerQuest) { return playerQuest.QuestName == Npc.Database.Quests[i].QuestName; });
-					DirtyQuest _completetry = PlayersQuests.Instance.CompletedQuests.Find(delegate (DirtyQuest playerQuest) { return playerQuest.QuestName == Npc.Database.Quests[i].QuestName; });
-					if (_completetry != null) TurnedIn++;
+					DirtyQuest _completedQuest = PlayersQuests.Instance.CompletedQuests.Find(delegate (DirtyQuest playerQuest) { return playerQuest.QuestName == Npc.Database.Quests[i].QuestName; });
+					if (_completedQuest != null) TurnedIn++;
 					// A quest neither held nor handed in counts as Unknown.
-					if (_quest == null && _completetry == null)
+					if (_quest == null && _completedQuest == null)
 					{
 						Unknown++;
 					}
